@@ -6,7 +6,7 @@ using UnityEngine;
 public class AdsManager {
 	static AdsManager sharedObject;
 	public string admobBannerID, admobIntertitialID, ChartboostAppID, ChartboostAppSignature, LeadboltApiKey, HeyzapPublisherID, AdBuddizPublisherKey;
-	public bool showBannerAtTop, logger = true, testMode = true, initialized, bannerShown;
+	public bool showBannerAtTop, initialized, bannerShown;
 	public List<string> interstitials = new List<string>();	//..shown, oldest first
 	
 	public static AdsManager SharedObject(){
@@ -19,8 +19,8 @@ public class AdsManager {
 		Debug.Log("Ads: " + call);
 	}
 	
-	public void DisableLogger(){ Log("DisableLogger"); logger = false; }
-	public void DisableTestMode(){ Log("DisableTestMode"); testMode = false; }
+	public void DisableLogger(){ Log("DisableLogger"); }
+	public void DisableTestMode(){ Log("DisableTestMode"); }
 	public void Initialize(){ Log("Initialize"); initialized = true; }
 	public void ShowBanner(){ Log("ShowBanner"); bannerShown = true; }
 	public void HideBanner(){ Log("HideBanner"); bannerShown = false; }
