@@ -23,7 +23,7 @@ public class Spawner : MonoBehaviour {
 		Vector3 pos = transform.position + new Vector3(Random.Range(-maxRadius, maxRadius), 0, Random.Range(-maxRadius, maxRadius));
 		GameObject ob = (GameObject) GameObject.Instantiate(prefab, pos, prefab.transform.localRotation);	//..random spawn
 		if(maxScale>1){
-			float S = Random.Range(1, maxScale);	//..random scale
+			float S = Random.Range(1f, maxScale);	//..random scale
 			ob.transform.localScale = new Vector3(S, S, S);	}
 		ob.transform.parent = transform;
 	}

@@ -171,7 +171,7 @@ public class Weapon1 : MonoBehaviour {
 					if (hit.rigidbody)
 					{	//..if an object - like a wall or anyobject - is hit
 						Vector3 forceVector = new Vector3(Force * transform.forward.x, Force * transform.forward.y, Force*transform.forward.z);
-						hit.rigidbody.AddForceAtPosition(forceVector, hit.point);	//..add aforce where it has been hit
+						hit.rigidbody.AddForceAtPosition(-forceVector, hit.point);	//..add aforce where it has been hit
 					}
 					
 					if(BulletPrefab){//..spawn a bullet if there is one
@@ -183,7 +183,7 @@ public class Weapon1 : MonoBehaviour {
 					Debug.Log ("Bullet has hit : Nothing");
 					if(BulletPrefab){
 						GameObject bulletObject = (GameObject) GameObject.Instantiate(BulletPrefab, Location, Rotation);
-						bulletObject.transform.rigidbody.AddForce(bulletObject.transform.forward * 200, ForceMode.Impulse);	//..if it has actual rigidbody then it has realtime movement as well
+						bulletObject.transform.rigidbody.AddForce(-bulletObject.transform.forward * 200, ForceMode.Impulse);	//..if it has actual rigidbody then it has realtime movement as well
 					}
 				}
 			}

@@ -52,7 +52,7 @@ public class SceneTests : SceneTest {
 			Assert.Same(spawner.transform, car.transform.parent);
 			Assert.InRange(car.transform.position.x, 5, 15);
 			Assert.InRange(car.transform.position.z, 15, 25);
-			Assert.InRange(car.transform.localScale.x, 1, 2);
+			Assert.InRange(car.transform.localScale.x, 1, 3);
 		});
 		cars[0].GetComponent<Health>().ReduceHealth(100);
 		Loop.Run(0.1f);

@@ -176,17 +176,26 @@ public class WeaponTests : SceneTest {
 	[Fact]
 	public void RearGunFiresBackAtThePlayerTillTheGameIsOver() {
 		GameObject player = Gun(Weapon.WeaponType.Pistol).transform.root.gameObject;
+		player.AddComponent<Rigidbody>();
 		GameObject enemy = Target("AI", 0, 40);
 		Weapon1 rearGun = Make("RearGun", 0, 1, 40, enemy).AddComponent<Weapon1>();
 		rearGun.Head = rearGun.gameObject;
 		rearGun.FireRate = 0.5f;
 		rearGun.recoil = false;
+		rearGun.BulletPrefab = Make("Bullet", active: false);
+		rearGun.BulletPrefab.tag = "Bullet";
+		rearGun.BulletPrefab.AddComponent<GenericBullet>();
+		rearGun.BulletPrefab.AddComponent<Rigidbody>();
 		Loop.Frame();
 		Loop.Feed(touch: rearGun.OnTouchStartFire);
 		Loop.Run(1);
 		Assert.Equal(0, player.GetComponent<PlayerHealth>().health);
 		Assert.True(ECDGlobalVariables.isGameover);
+		Assert.True(player.GetComponent<Rigidbody>().velocity.z < 0);	//..pushed away from the shots
 		Assert.Equal(100, HealthOf(enemy));
 		Assert.Equal(100, ECDGlobalVariables.User_Bullets);
+		Object.Destroy(player);	//..nothing behind: a missed shot's bullet flies back too
+		Loop.Run(0.5f);
+		Assert.All(GameObject.FindGameObjectsWithTag("Bullet"), bullet => Assert.True(bullet.GetComponent<Rigidbody>().velocity.z < 0));
 	}
 }
