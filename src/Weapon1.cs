@@ -87,8 +87,8 @@ public class Weapon1 : MonoBehaviour {
 			bulletsIn1Shot = 10;
 		else
 			bulletsIn1Shot = 1;
-		audioSource = gameObject.AddComponent<AudioSource>() as AudioSource;
-		initFOV = Camera.main.camera.fieldOfView;
+		audioSource = gameObject.AddComponent<AudioSource>();
+		initFOV = Camera.main.fieldOfView;
 		
 		if(weaponType == WeaponType.Rifle || weaponType == WeaponType.GatlingGun)
 			automatic = true;	//..automatic weapons cast bullets continously
@@ -264,7 +264,7 @@ public class Weapon1 : MonoBehaviour {
 			if(Physics.Raycast(Head.transform.position, Head.transform.forward, out hit, lockDistance))
 				foreach(string enemyTag in enemyTags)
 					if(hit.transform.tag == enemyTag){
-						target = hit.transform.gameObject as GameObject;	//..this will need to be updated everytime a new target locked on
+						target = hit.transform.gameObject;	//..this will need to be updated everytime a new target locked on
 						Debug.Log("Target Name: "+target.name);
 						break;	}
 		
@@ -285,7 +285,7 @@ public class Weapon1 : MonoBehaviour {
 	}
 	
 	void RecoilRecovery(){
-		Vector3 initDirCam = transform.root.transform.forward;	//..initial position which was aimed at the ennemy
+		Vector3 initDirCam = transform.root.forward;	//..initial position which was aimed at the ennemy
 		if(initRecoilSpeed < recoilSpeed){
 			newDirCam = Head.transform.forward+new Vector3(0, recoilVertical/2, 0);	//..get new position because head moves over time
 			Head.transform.forward = Vector3.Lerp(newDirCam, initDirCam, initRecoilSpeed/recoilSpeed);	//..LERP over time

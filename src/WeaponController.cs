@@ -9,7 +9,7 @@ public class WeaponController : MonoBehaviour {
 	
 	void Start () {
 		index = 0;
-		cam = Camera.main.camera;
+		cam = Camera.main;
 		camFOV = cam.fieldOfView;
 	}
 	

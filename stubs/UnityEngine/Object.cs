@@ -102,7 +102,6 @@ namespace UnityEngine {
 		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 		
 		public T GetComponent<T>() where T : Component {
 			return gameObject.GetComponent<T>();
