@@ -23,8 +23,8 @@ public class Spawner : MonoBehaviour {
 		Vector3 pos = transform.position + new Vector3(Random.Range(-maxRadius, maxRadius), 0, Random.Range(-maxRadius, maxRadius));
 		GameObject ob = (GameObject) GameObject.Instantiate(prefab, pos, prefab.transform.localRotation);	//..random spawn
 		if(maxScale>1){
-			float S = Random.Range(1f, maxScale);	//..random scale
-			ob.transform.localScale = new Vector3(S, S, S);	}
+			float scale = Random.Range(1f, maxScale);	//..random scale
+			ob.transform.localScale = new Vector3(scale, scale, scale);	}
 		ob.transform.parent = transform;
 	}
 }

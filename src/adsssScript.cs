@@ -5,7 +5,7 @@ public class adsssScript : MonoBehaviour {
     /// Static, so the interstitial shows at most once per app run, even when this scene is loaded
     /// again.
     /// </summary>
-    static bool flag = true;
+    static bool showInterstitial = true;
 	// Use this for initialization
 	void Start () {
 		AdsManager SharedObject = AdsManager.SharedObject();
@@ -22,9 +22,9 @@ public class adsssScript : MonoBehaviour {
         SharedObject.DisableTestMode();
         SharedObject.Initialize();
 
-        // Called by name, so renaming abc or abc1 silently stops these delayed calls.
-        Invoke("abc", 5f);
-        Invoke("abc1", 2f);
+        // Called by name, so renaming ShowAds or ShowBGs silently stops these delayed calls.
+        Invoke("ShowAds", 5f);
+        Invoke("ShowBGs", 2f);
 	}
 	
 	// Update is called once per frame
@@ -33,17 +33,17 @@ public class adsssScript : MonoBehaviour {
 	}
 
     public GameObject[] BGs;
-    void abc1(){
+    void ShowBGs(){
         print("dszfdsa");
         // BGs must hold at least two entries.
         BGs[0].SetActive(true);
         BGs[1].SetActive(true);
     }
-    void abc(){
+    void ShowAds(){
         // Show Banner Ad
         AdsManager.SharedObject().ShowBanner();
-        if (flag) {
-            flag = false;
+        if (showInterstitial) {
+            showInterstitial = false;
             AdsManager.SharedObject().ShowAdmobInterstitial();
         }
     }

@@ -13,11 +13,11 @@ public class inputManagerScript : MonoBehaviour {
     /// Lets the end-of-level ads fire once per scene load, because Update keeps running every frame
     /// after game over.
     /// </summary>
-    bool flag;
+    bool adsShown;
 
 	void Start () {
         
-        flag = false;
+        adsShown = false;
         // Reset here because pause and end panels set timeScale to 0, and that value persists
         // across scene loads.
         Time.timeScale = 1;
@@ -57,10 +57,10 @@ public class inputManagerScript : MonoBehaviour {
             Time.timeScale = 0;
             Image_LevelFaild.gameObject.SetActive(true);
 
-            // The same flag guards the level-complete branch, so only one ad pair shows per load.
-            if (!flag)
+            // The same field guards the level-complete branch, so only one ad pair shows per load.
+            if (!adsShown)
             {
-                flag = true;
+                adsShown = true;
                 AdsManager.SharedObject().ShowHeyzapInterstitial();
                 AdsManager.SharedObject().ShowBanner();
             }
@@ -76,9 +76,9 @@ public class inputManagerScript : MonoBehaviour {
             AudioListener.volume = 0;
             Time.timeScale = 0;
             Image_LevelComplete.gameObject.SetActive(true);
-            if (!flag)
+            if (!adsShown)
             {
-                flag = true;
+                adsShown = true;
                 AdsManager.SharedObject().ShowHeyzapInterstitial();
                 AdsManager.SharedObject().ShowBanner();
             }

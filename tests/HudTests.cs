@@ -33,7 +33,7 @@ public class HudTests : SceneTest {
 	
 	[Fact]
 	public void AdsAreSetUpThenBGsThenBannerWithOneInterstitialARun() {
-		typeof(adsssScript).GetField("flag", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);	//..a new run
+		typeof(adsssScript).GetField("showInterstitial", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);	//..a new run
 		int shown = Ads.interstitials.Count;
 		for(int scene = 0; scene < 2; scene++) {
 			NewScene();
